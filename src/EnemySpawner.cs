@@ -15,6 +15,8 @@ public class EnemySpawner : MonoBehaviour
     private void SpawnEnemy()
     {
         GameObject enemyClone = Instantiate(enemy);
+        // The enemy closes in from its parent's spot, so it stands under the spawner.
+        enemyClone.transform.SetParent(transform);
         // Position is in world coordinates within -4..4 on both axes, whatever the spawner's own
         // position.
         enemyClone.transform.position = new Vector3(Random.Range(-4f, 4f), Random.Range(-4f, 4f), 0f);

@@ -25,6 +25,7 @@ public class FinalBossBehaviorScript : MonoBehaviour
         // unlocks every MechPhysics.
         mechPhysics.Lock();
         bravery = 1f;
+        Invoke("ChangeBravery", Random.Range(4, 7f));
     }
 
     void ChangeBravery()
