@@ -143,8 +143,6 @@ public class MechPhysics : MonoBehaviour
     }
     private void FixedUpdate()
     {
-        // A locked mech holds still.
-        if (locked) GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-        else GetComponent<Rigidbody2D>().velocity *= 1 - friction;
+        GetComponent<Rigidbody2D>().velocity *= 1 - friction;
     }
 }

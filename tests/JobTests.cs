@@ -60,6 +60,12 @@ public class JobTests : SceneTest
         Assert.Equal(opponent == 0 ? "0-1" : "1-0", ring.dialogueUI.lineText.text);
         Frames(150);
         Assert.True(Vector3.Distance(ring.opponent.transform.position, new Vector3(1.5f, 0, 0)) < 0.1f);
+
+        Press(KeyCode.Return);
+        ring.player.GetComponent<MechPhysics>().Lock();
+        ring.player.transform.position = new Vector3(-6, 0, 0);
+        Frames(20);
+        Assert.Equal("1-1", ring.dialogueUI.lineText.text);
     }
 
     [Fact]
@@ -325,6 +331,7 @@ public class JobTests : SceneTest
         Assert.Equal("ANA", credits.transform.GetChild(credits.transform.childCount - 1).GetComponent<Text>().text);
         EngineHost.Run(10);
         Assert.Equal(4, credits.transform.childCount);
+        EngineHost.Run(1.5f);
 
         credits.SetActive(false);
         credits.SetActive(true);

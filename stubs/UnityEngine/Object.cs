@@ -107,10 +107,6 @@ namespace UnityEngine
             get { return !destroyed && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         // Made with typeof(RectTransform), its transform is a RectTransform.
         public GameObject(string name, params Type[] components)
         {
