@@ -62,10 +62,11 @@ public class BloodsportFightAI : MonoBehaviour
     }
     private void ThrowPunchLianna()
     {
-        // Forces one dash right before each punch.
+        // Forces one dash right before each punch, then leaves any juke window as it was.
+        bool wasJuking = isJuking;
         isJuking = true;
         Juke();
-        isJuking = false; 
+        isJuking = wasJuking;
         mechPhysics.TryThrowPunch(new Vector2(target.transform.position.x - transform.position.x, target.transform.position.y - transform.position.y));
         Invoke("ThrowPunchLianna", Random.Range(0.5f, 2));
     }

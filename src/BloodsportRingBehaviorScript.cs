@@ -30,16 +30,16 @@ public class BloodsportRingBehaviorScript : MonoBehaviour
                 // Character 0 touching the edge scores for Lianna; any other mech scores for Brad.
                 if (col.gameObject.GetComponent<MechPhysics>().GetCharacter() == 0) liannaScore++;
                 else bradScore++;
+                // Show scoreboard
+                string scoreString = bradScore.ToString() + "-" + liannaScore.ToString();
+                // The score text, e.g. "2-1", is passed as the name of the dialogue node to start.
+                Yarn.Unity.DialogueRunner dialogueRunner = FindObjectOfType(typeof(Yarn.Unity.DialogueRunner)) as Yarn.Unity.DialogueRunner;
+                dialogueRunner.StartDialogue(scoreString);
+                // Reset fighters
+                StopFighting();
+                // For 3 s isFighting blocks further scoring while Update pulls both fighters back.
+                Invoke("StartFighting", 3);
             }
-            // Show scoreboard
-            string scoreString = bradScore.ToString() + "-" + liannaScore.ToString();
-            // The score text, e.g. "2-1", is passed as the name of the dialogue node to start.
-            Yarn.Unity.DialogueRunner dialogueRunner = FindObjectOfType(typeof(Yarn.Unity.DialogueRunner)) as Yarn.Unity.DialogueRunner;
-            dialogueRunner.StartDialogue(scoreString);
-            // Reset fighters
-            StopFighting();
-            // For 3 s isFighting blocks further scoring while Update pulls both fighters back.
-            Invoke("StartFighting", 3);
         }
     }
     private void StopFighting()

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class CameraLook : MonoBehaviour
@@ -35,9 +36,10 @@ public class CameraLook : MonoBehaviour
     public void SetWeight(string newWeight)
     {
         float parsedWeight;
-        // Yarn passes command arguments as strings.
-        float.TryParse(newWeight, out parsedWeight);
-        anchorWeight = parsedWeight;
+        // Yarn passes command arguments as strings, written with a decimal point; a weight that
+        // doesn't parse leaves the old one.
+        if (float.TryParse(newWeight, NumberStyles.Float, CultureInfo.InvariantCulture, out parsedWeight))
+            anchorWeight = parsedWeight;
     }
     // Update is called once per frame
     void Update()

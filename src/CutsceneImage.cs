@@ -49,12 +49,14 @@ public class CutsceneImage : MonoBehaviour
                 panTimer = panTimerMax;
                 isPanning = false;
             }
+            // A zero duration lands on the end pose at once.
+            float progress = panTimerMax > 0 ? panTimer / panTimerMax : 1;
             // At t 0 the 800-unit square sits on the parent's bottom edge and at t 1 on its top
             // edge; halfway it is centered.
-            rt.anchorMax = new Vector2(0.5f, Mathf.Lerp(0, 1, panTimer/panTimerMax));
-            rt.anchorMin = new Vector2(0.5f, Mathf.Lerp(0, 1, panTimer / panTimerMax));
-            rt.offsetMax = new Vector2(verticalSize / 2, Mathf.Lerp(verticalSize, 0 , panTimer / panTimerMax));
-            rt.offsetMin = new Vector2(-verticalSize / 2, Mathf.Lerp(0, -verticalSize, panTimer / panTimerMax));
+            rt.anchorMax = new Vector2(0.5f, Mathf.Lerp(0, 1, progress));
+            rt.anchorMin = new Vector2(0.5f, Mathf.Lerp(0, 1, progress));
+            rt.offsetMax = new Vector2(verticalSize / 2, Mathf.Lerp(verticalSize, 0 , progress));
+            rt.offsetMin = new Vector2(-verticalSize / 2, Mathf.Lerp(0, -verticalSize, progress));
         }
         if (isFading)
         {
@@ -65,7 +67,7 @@ public class CutsceneImage : MonoBehaviour
                 isFading = false;
             }
             // The tint is reset to white, so only the alpha is animated.
-            GetComponent<Image>().color = new Color(1, 1, 1, Mathf.Lerp(oldOpacity, targetOpacity, fadeTimer / fadeTimerMax));
+            GetComponent<Image>().color = new Color(1, 1, 1, Mathf.Lerp(oldOpacity, targetOpacity, fadeTimerMax > 0 ? fadeTimer / fadeTimerMax : 1));
         }
     }
 }

@@ -77,6 +77,9 @@ public class DodgeballBehavior : MonoBehaviour
             if (targets.Count == 0)
             {
                 Destroy(gameObject);
+                // Destroy waits for the frame's end; further physics steps this frame must not
+                // index the empty list.
+                enabled = false;
             }
         }
     }

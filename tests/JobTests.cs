@@ -192,6 +192,13 @@ public class JobTests : SceneTest
         RingDuel.Dialogue("title: Look\n---\n<<setfocus Camera Other>>\n<<setweight Camera 1>>\n===").StartDialogue("Look");
         Frames(200);
         Assert.Equal(new Vector3(0, 8, -10), camera.transform.position);
+
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
+        RingDuel.Dialogue("title: Weigh\n---\n<<setweight Camera 2.5>>\n<<setweight Camera heavy>>\n===").StartDialogue("Weigh");
+        System.Globalization.CultureInfo.CurrentCulture = culture;
+        Frames(200);
+        Assert.Equal(new Vector3(0, 3.2f, -10), camera.transform.position);
     }
 
     [Fact]
@@ -236,6 +243,7 @@ public class JobTests : SceneTest
         GameObject text = new GameObject("Text", typeof(Text), typeof(CutsceneText));
         GameObject music = new GameObject("Music", typeof(AudioSource), typeof(MusicSwitcher));
         music.GetComponent<MusicSwitcher>().songs = new[] { new AudioClip { name = "Calm" }, new AudioClip { name = "Fight" } };
+        GameObject still = new GameObject("Still", typeof(RectTransform), typeof(Image), typeof(CutsceneImage));
         new GameObject("SceneChanger").AddComponent<SceneChanger>();
         new GameObject("Cutscene").AddComponent<CutsceneManager>().commands = new[]
         {
@@ -244,12 +252,16 @@ public class JobTests : SceneTest
             new CutsceneManager.command { commandType = 2, startTime = 0.1f, text = "Long ago", targetObject = text },
             new CutsceneManager.command { commandType = 5, startTime = 0.2f, text = "Fight" },
             new CutsceneManager.command { commandType = 4, startTime = 2, destination = 6 },
+            new CutsceneManager.command { commandType = 1, startTime = 0, duration = 0, targetObject = still },
+            new CutsceneManager.command { commandType = 3, startTime = 0, duration = 0, opacity = 0.5f, targetObject = still },
         };
         Frames(10);
         Assert.NotEqual("Long ago", text.GetComponent<Text>().text);
         EngineHost.Run(1.5f);
         Assert.Equal(1, image.GetComponent<RectTransform>().anchorMin.y);
         Assert.Equal(0, image.GetComponent<Image>().color.a);
+        Assert.Equal(1, still.GetComponent<RectTransform>().anchorMin.y);
+        Assert.Equal(0.5f, still.GetComponent<Image>().color.a);
         Assert.Equal("Long ago", text.GetComponent<Text>().text);
         Assert.Equal("Fight", music.GetComponent<AudioSource>().clip.name);
         Assert.True(music.GetComponent<AudioSource>().isPlaying);

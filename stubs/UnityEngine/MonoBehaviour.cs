@@ -7,6 +7,8 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Component
     {
+        // A disabled behaviour gets no Update or FixedUpdate.
+        public bool enabled = true;
         internal bool awoken;
         internal bool started;
 
