@@ -30,7 +30,7 @@ public class CharacterBioManager : MonoBehaviour
     private int currentBio = 0;
     void Start()
     {
-        newBio = Instantiate(bioPrefab) as GameObject;
+        newBio = Instantiate(bioPrefab);
         newBio.GetComponent<RectTransform>().SetParent(transform, false);
         // Starts at (rightDest, downDest) so the first card slides in from the right.
         newBio.GetComponent<RectTransform>().anchoredPosition = new Vector2(newBio.GetComponent<CharacterBioBehaviorScript>().rightDest, newBio.GetComponent<CharacterBioBehaviorScript>().downDest);
@@ -56,7 +56,7 @@ public class CharacterBioManager : MonoBehaviour
             // newBio always holds the card on display, so it becomes the one sent away.
             oldBio = newBio;
         }
-        newBio = Instantiate(bioPrefab) as GameObject;
+        newBio = Instantiate(bioPrefab);
         newBio.GetComponent<RectTransform>().SetParent(transform, false);
         newBio.GetComponent<RectTransform>().anchoredPosition = new Vector2(newBio.GetComponent<CharacterBioBehaviorScript>().rightDest, newBio.GetComponent<CharacterBioBehaviorScript>().downDest);
         SetBio(newBio);
@@ -84,7 +84,7 @@ public class CharacterBioManager : MonoBehaviour
         {
             oldBio = newBio;
         }
-        newBio = Instantiate(bioPrefab) as GameObject;
+        newBio = Instantiate(bioPrefab);
         newBio.GetComponent<RectTransform>().SetParent(transform, false);
         // Going back mirrors NextCharacter: the new card enters from (leftDest, upDest) and the
         // old one leaves to the right.

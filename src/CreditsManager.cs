@@ -47,7 +47,7 @@ public class CreditsManager : MonoBehaviour
             InvokeRepeating("SpawnCredit", 9f, 1.5f);
             return;
         }
-        GameObject newCredit = Instantiate(credit_prefab) as GameObject;
+        GameObject newCredit = Instantiate(credit_prefab);
         newCredit.GetComponent<RectTransform>().SetParent(transform, false);
         newCredit.GetComponent<Text>().text = credits[currentCredit].name;
         newCredit.transform.GetChild(0).GetComponent<Text>().text = credits[currentCredit].job;

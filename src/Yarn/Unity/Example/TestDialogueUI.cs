@@ -288,7 +288,7 @@ namespace Yarn.Unity.Example
             }
 
             // An empty array makes the next RunLine search for mechs again.
-            mechs = mechs = new MechPhysics[0];
+            mechs = new MechPhysics[0];
 
             // sprites stays null until autochor has run on at least one line.
             for (int i = 0; sprites != null && i < sprites.Length; i++)
