@@ -28,7 +28,7 @@ public class BasicEnemyBehaviorScript : MonoBehaviour
         // straight for the target with no offset.
         if (Random.Range(0,3) < 2)
         {
-            offset = new Vector2(0, 0);
+            offset = Vector2.zero;
             bravery = 1;
         }
         Invoke("ChangeBravery", Random.Range(4f, 7f));

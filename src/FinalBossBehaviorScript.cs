@@ -35,7 +35,7 @@ public class FinalBossBehaviorScript : MonoBehaviour
         offset = new Vector2(Random.Range(-2, 2), Random.Range(-2, 2));
         if (Random.Range(0,3) < 2)
         {
-            offset = new Vector2(0, 0);
+            offset = Vector2.zero;
             bravery = 1f;
         }
 
